@@ -1,0 +1,228 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Keeps up to five independent pools, one per prefab slot, each filled in Start with inactive
+/// copies so later requests reuse objects instead of instantiating.
+/// </summary>
+public class ObjectPoolerScript : MonoBehaviour {
+
+	/// <summary>
+	/// Set in Awake so other scripts can reach the pool from their own Start; the last instance to
+	/// wake wins.
+	/// </summary>
+	public static ObjectPoolerScript current;
+	public GameObject pooledObjectType1;
+	public GameObject pooledObjectType2;
+	public GameObject pooledObjectType3;
+	public GameObject pooledObjectType4;
+	public GameObject pooledObjectType5;
+	List<GameObject> pooledObjectsType1;
+	List<GameObject> pooledObjectsType2;
+	List<GameObject> pooledObjectsType3;
+	List<GameObject> pooledObjectsType4;
+	List<GameObject> pooledObjectsType5;
+	public int pooledAmountType1=20;
+	public int pooledAmountType2=5;
+	public int pooledAmountType3=1;
+	public int pooledAmountType4=10;
+	public int pooledAmountType5=10;
+	public bool willGrow = true;
+	
+	void Awake () {
+	current=this;
+	}
+	
+	void Start () {
+	
+		// A slot with no prefab gets no list, so calling its getter later throws on the null list.
+		if(pooledObjectType1 != null)
+		{
+		
+			pooledObjectsType1 = new List<GameObject>();
+			for(int i =0; i<pooledAmountType1;i++)
+			{
+				
+			GameObject obj =(GameObject)Instantiate(pooledObjectType1);
+			// Pooled copies start inactive because "inactive in hierarchy" is what marks an object
+			// as free.
+			obj.SetActive(false);
+			pooledObjectsType1.Add(obj);
+				
+			}
+		
+		}
+		
+		
+		if(pooledObjectType2 != null)
+		{
+		
+			pooledObjectsType2 = new List<GameObject>();
+			for(int i =0; i<pooledAmountType2;i++)
+			{
+				
+			GameObject obj =(GameObject)Instantiate(pooledObjectType2);
+			obj.SetActive(false);
+			pooledObjectsType2.Add(obj);
+				
+			}
+		
+		}
+		if(pooledObjectType3 != null)
+		{
+		
+			pooledObjectsType3 = new List<GameObject>();
+			for(int i =0; i<pooledAmountType3;i++)
+			{
+				
+			GameObject obj =(GameObject)Instantiate(pooledObjectType3);
+			obj.SetActive(false);
+			pooledObjectsType3.Add(obj);
+				
+			}
+		
+		}
+		if(pooledObjectType4 != null)
+		{
+		
+			pooledObjectsType4 = new List<GameObject>();
+			for(int i =0; i<pooledAmountType4;i++)
+			{
+				
+			GameObject obj =(GameObject)Instantiate(pooledObjectType4);
+			obj.SetActive(false);
+			pooledObjectsType4.Add(obj);
+				
+			}
+		
+		}
+		if(pooledObjectType5 != null)
+		{
+		
+			pooledObjectsType5 = new List<GameObject>();
+			for(int i =0; i<pooledAmountType5;i++)
+			{
+				
+			GameObject obj =(GameObject)Instantiate(pooledObjectType5);
+			obj.SetActive(false);
+			pooledObjectsType5.Add(obj);
+				
+			}
+		
+		}
+	}
+	
+	
+	/// <summary>
+	/// Returns the first inactive object; the caller must activate it. A copy whose parent is
+	/// inactive also counts as free.
+	/// </summary>
+	public GameObject GetPooledObjectType1()
+	{
+	
+		for(int i=0; i<pooledObjectsType1.Count;i++)
+		{
+			if(!pooledObjectsType1[i].activeInHierarchy)
+			{
+			return pooledObjectsType1[i];
+			}
+		
+		}
+		// When every copy is in use and willGrow is set, a new copy is added and returned;
+		// otherwise the caller gets null and must handle it.
+		if(willGrow)
+		{
+			// Unlike the prefilled copies, this one is returned active, since it is never
+			// deactivated.
+			GameObject obj =(GameObject)Instantiate(pooledObjectType1);
+			pooledObjectsType1.Add(obj);
+			return obj;
+		}
+		return null;
+	}
+	
+	
+	public GameObject GetPooledObjectType2()
+	{
+	
+		for(int i=0; i<pooledObjectsType2.Count;i++)
+		{
+			if(!pooledObjectsType2[i].activeInHierarchy)
+			{
+			return pooledObjectsType2[i];
+			}
+		
+		}
+		if(willGrow)
+		{
+			GameObject obj =(GameObject)Instantiate(pooledObjectType2);
+			pooledObjectsType2.Add(obj);
+			return obj;
+		}
+		return null;
+	}
+	
+	
+	public GameObject GetPooledObjectType3()
+	{
+	
+		for(int i=0; i<pooledObjectsType3.Count;i++)
+		{
+			if(!pooledObjectsType3[i].activeInHierarchy)
+			{
+			return pooledObjectsType3[i];
+			}
+		
+		}
+		if(willGrow)
+		{
+			GameObject obj =(GameObject)Instantiate(pooledObjectType3);
+			pooledObjectsType3.Add(obj);
+			return obj;
+		}
+		return null;
+	}
+	
+	
+	public GameObject GetPooledObjectType4()
+	{
+	
+		for(int i=0; i<pooledObjectsType4.Count;i++)
+		{
+			if(!pooledObjectsType4[i].activeInHierarchy)
+			{
+			return pooledObjectsType4[i];
+			}
+		
+		}
+		if(willGrow)
+		{
+			GameObject obj =(GameObject)Instantiate(pooledObjectType4);
+			pooledObjectsType4.Add(obj);
+			return obj;
+		}
+		return null;
+	}
+	
+		public GameObject GetPooledObjectType5()
+	{
+	
+		for(int i=0; i<pooledObjectsType5.Count;i++)
+		{
+			if(!pooledObjectsType5[i].activeInHierarchy)
+			{
+			return pooledObjectsType5[i];
+			}
+		
+		}
+		if(willGrow)
+		{
+			GameObject obj =(GameObject)Instantiate(pooledObjectType5);
+			pooledObjectsType5.Add(obj);
+			return obj;
+		}
+		return null;
+	}
+	
+
+}
