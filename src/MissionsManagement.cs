@@ -75,14 +75,14 @@ public class MissionsManagement : MonoBehaviour {
 	}
 	public void Resume(){
 
-		// A saved Contolls of 0 restores steering wheel control, and any other value restores
-		// accelerometer steering.
-		int Contolls = PlayerPrefs.GetInt ("Contolls", 0);
-		if (Contolls == 0) {
+		// A saved DriveControls of 1, the default, restores steering wheel control, and any other
+		// value leaves the wheel off; accelerometer steering stays off.
+		int Contolls = PlayerPrefs.GetInt ("DriveControls", 1);
+		if (Contolls == 1) {
 			RCCCarCamera.carScript.useAccelerometerForSteer = false;
 			RCCCarCamera.carScript.steeringWheelControl = true;
 		}else {
-			RCCCarCamera.carScript.useAccelerometerForSteer = true;
+			RCCCarCamera.carScript.useAccelerometerForSteer = false;
 			RCCCarCamera.carScript.steeringWheelControl = false;
 
 		}

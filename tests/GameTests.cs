@@ -284,6 +284,7 @@ public class GameTests
 
 	[Theory]
 	[InlineData(1, true)]
+	[InlineData(0, false)]
 	public void PauseHoldsTheTimerAndResumeRestoresTheSavedControls(int controls, bool wheel)
 	{
 		PlayerPrefs.SetInt("DriveControls", controls);
