@@ -115,7 +115,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		internal bool awake, started;
+		internal bool started;
 
 		/// <summary>
 		/// Calls the method after that much game time, unless its scene has been unloaded by then.
@@ -216,9 +216,8 @@ namespace UnityEngine
 			List<MonoBehaviour> fresh;
 			while ((fresh = Scripts(s => !s.started)).Count > 0)
 			{
-				foreach (MonoBehaviour s in fresh.Where(s => !s.awake))
+				foreach (MonoBehaviour s in fresh)
 				{
-					s.awake = true;
 					Call(s, "Awake", null, AnyAccess);
 				}
 				foreach (MonoBehaviour s in fresh)
