@@ -239,9 +239,10 @@ public class GameManager : MonoBehaviour {
 		SilverTimeText.text = ((int)TimeForSilver / 60).ToString ()+":" + (TimeForSilver % 60).ToString ("f0") + ":" + ((TimeForSilver*100) % 100).ToString ("f0");
 		BronzeTimeText.text = ((int)TimeForBronze / 60).ToString ()+":" + (TimeForBronze % 60).ToString ("f0") + ":" + ((TimeForBronze*100) % 100).ToString ("f0");
 		
-		// time is static, so it keeps the last run's value after a scene reload and must be
-		// cleared here before the next run.
+		// time and TimeOver are static, so they keep the last run's values after a scene reload
+		// and must be cleared here before the next run.
 		time = 0f;
+		TimeOver = false;
 
 	}
 

@@ -62,11 +62,11 @@ if(GameManager.time < GameManager.TimeForGold )
 		
 		GameManager.GoldTime = false;
 	}
-	else if(GameManager.time > GameManager.TimeForSilver){
+	if(GameManager.time > GameManager.TimeForSilver){
 		GameManager.SilverTime=false;
 		
 	}
-	else if(GameManager.time > GameManager.TimeForBronze){
+	if(GameManager.time > GameManager.TimeForBronze){
 		GameManager.BronzeTime=false;
 		GameManager.GameOver = true;
 		GameManager.TimeOver = true;

@@ -264,6 +264,11 @@ public class GameTests
 		Assert.Equal(10, Pref("TotalStars"));
 		Assert.True(Active("MissionDoneStar2"));
 		Assert.False(Active("MissionDoneStar3"));
+		Play("click UI Restart", "click Manager start", "wait 250", "enter SideZone", "enter ParkingSpot");
+		Assert.True(GameManager.TimeOver && GameManager.GameOver);
+		Play("click UI Restart", "click Manager start", "wait 1");
+		Assert.False(Active("TimeUpPanel"));
+		Assert.StartsWith("0:1:", Text("TimerText"));
 	}
 
 	[Fact]
