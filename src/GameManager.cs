@@ -226,10 +226,10 @@ public class GameManager : MonoBehaviour {
 		// 10000 is the default used when no best time has been saved yet, so no time is printed
 		// until the mission has been completed once.
 		if (BestTime != 10000f && BestTime != 0) {
-			// Example: 75.5 seconds gives 1 minute, 15.5 % 60 rounded to 16 seconds and 7550 % 100
-			// = 50 hundredths, so the text reads "1:16:50"; "f0" rounds rather than truncates.
+			// Example: 75.5 seconds gives 1 minute, 75 % 60 = 15 seconds and 7550 % 100 = 50
+			// hundredths, so the text reads "1:15:50"; whole seconds are truncated, not rounded.
 			string Minutes = ((int)BestTime / 60).ToString ();
-			string Seconds = (BestTime % 60).ToString ("f0");
+			string Seconds = ((int)BestTime % 60).ToString ();
 			string Milisecond = ((BestTime * 100) % 100).ToString ("f0");
 			YourBestTimeText.text = Minutes + ":" + Seconds + ":" + Milisecond;
 		}
@@ -254,7 +254,7 @@ public class GameManager : MonoBehaviour {
 			// the player taps start.
 			time = Time.time - StartTime;
 			string Minutes = ((int)time / 60).ToString ();
-			string Seconds = (time % 60).ToString ("f0");
+			string Seconds = ((int)time % 60).ToString ();
 			string Milisecond = ((time * 100) % 100).ToString ("f0");
 			TimerText.text = Minutes + ":" + Seconds + ":" + Milisecond;
 		

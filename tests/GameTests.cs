@@ -198,7 +198,7 @@ public class GameTests
 		Assert.Equal("MISSION 1", Text("MissionNoText"));
 		Assert.StartsWith("Park in the highlighted", Text("MissionText"));
 		Assert.Equal(new[] { "2:0:0", "3:0:0", "4:0:0" }, new[] { Text("GoldTimeText"), Text("SilverTimeText"), Text("BronzeTimeText") });
-		Assert.Equal("1:16:50", Text("YourBestTimeText"));
+		Assert.Equal("1:15:50", Text("YourBestTimeText"));
 		Assert.True(Active("GoldMedal"));
 		Assert.False(Active("SilverMedal"));
 		Assert.True(Active("MissionPanelStar2"));
