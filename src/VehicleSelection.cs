@@ -149,6 +149,8 @@ public class VehicleSelection : MonoBehaviour {
 	public void BuyVehicle()
 	{ 
 		PricePanel.gameObject.SetActive(false);
+		// Read again here, since the rewarded ad may have added stars since Start.
+		Stars=PlayerPrefs.GetInt("TotalStars",0);
 		// Each index has its own fixed star cost; the stored key number is the index plus one,
 		// e.g. index 1 writes "IsVehicle2Bought?".
 		if(VehicleNumber==1)

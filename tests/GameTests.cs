@@ -162,11 +162,14 @@ public class GameTests
 	[Fact]
 	public void TheRewardedAdAddsTenStars()
 	{
-		PlayerPrefs.SetInt("TotalStars", 5);
+		PlayerPrefs.SetInt("TotalStars", 45);
 		Play("click UI VehicleSelection");
 		Assert.True(Active("UnityBtn"));
 		Play("click UI ShowUnityAd");
-		Assert.Equal(15, Pref("TotalStars"));
+		Assert.Equal(55, Pref("TotalStars"));
+		Play("click Vehicles NextVehicle", "click Vehicles BuyVehicle");
+		Assert.Equal(1, Pref("IsVehicle2Bought?"));
+		Assert.Equal(5, Pref("TotalStars"));
 	}
 
 	[Fact]
