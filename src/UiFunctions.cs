@@ -14,7 +14,7 @@ public class UiFunctions : MonoBehaviour {
 	public Toggle steeringcheck;
 	public Toggle ButtonCheck;
 	public GameObject VehicleControls;
-	public static bool AdsPanel;
+	public bool AdsPanel;
 	public GameObject UnityBtn;
 
 

@@ -21,7 +21,6 @@ public class GameTests
 		ParkingDetection.firstCheck = ParkingDetection.SecondCheck = ParkingDetection.ThirdCheck = false;
 		ParkingDetection.MissionDone = ParkingDetection.CanCompleteMission = false;
 		GameManager.GameOver = GameManager.TimeOver = MissionsManagement.GameStart = false;
-		UiFunctions.AdsPanel = false;
 		Time.timeScale = 1;
 		Game.Start();
 	}
@@ -170,6 +169,8 @@ public class GameTests
 		Play("click Vehicles NextVehicle", "click Vehicles BuyVehicle");
 		Assert.Equal(1, Pref("IsVehicle2Bought?"));
 		Assert.Equal(5, Pref("TotalStars"));
+		Play("click UI Back", "click UI VehicleSelection");
+		Assert.True(Active("UnityBtn"));
 	}
 
 	[Fact]
