@@ -25,9 +25,8 @@ public class MissionsManagement : MonoBehaviour {
 
 	void Update () {
 
-		// GetKey stays true for every frame the key is held, so Pause runs again on each of those
-		// frames while GameStart is true.
-		if (Input.GetKey (KeyCode.Escape) && GameStart) {
+		// GetKeyDown is true only in the frame the key goes down, so holding it pauses once.
+		if (Input.GetKeyDown (KeyCode.Escape) && GameStart) {
 			Pause ();
 		}
 	}

@@ -138,7 +138,7 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		public static bool GetKey(KeyCode key)
+		public static bool GetKeyDown(KeyCode key)
 		{
 			return Engine.held.Contains(key);
 		}
