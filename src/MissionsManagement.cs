@@ -76,8 +76,8 @@ public class MissionsManagement : MonoBehaviour {
 
 		// A saved DriveControls of 1, the default, restores steering wheel control, and any other
 		// value leaves the wheel off; accelerometer steering stays off.
-		int Contolls = PlayerPrefs.GetInt ("DriveControls", 1);
-		if (Contolls == 1) {
+		int control = PlayerPrefs.GetInt ("DriveControls", 1);
+		if (control == 1) {
 			RCCCarCamera.carScript.useAccelerometerForSteer = false;
 			RCCCarCamera.carScript.steeringWheelControl = true;
 		}else {
