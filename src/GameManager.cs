@@ -230,8 +230,8 @@ public class GameManager : MonoBehaviour {
 			// hundredths, so the text reads "1:15:50"; whole seconds are truncated, not rounded.
 			string Minutes = ((int)BestTime / 60).ToString ();
 			string Seconds = ((int)BestTime % 60).ToString ();
-			string Milisecond = ((BestTime * 100) % 100).ToString ("f0");
-			YourBestTimeText.text = Minutes + ":" + Seconds + ":" + Milisecond;
+			string Hundredths = ((BestTime * 100) % 100).ToString ("f0");
+			YourBestTimeText.text = Minutes + ":" + Seconds + ":" + Hundredths;
 		}
 		// Limit labels use the same minutes:seconds:hundredths layout, so 120 seconds reads
 		// "2:0:0".
@@ -255,8 +255,8 @@ public class GameManager : MonoBehaviour {
 			time = Time.time - StartTime;
 			string Minutes = ((int)time / 60).ToString ();
 			string Seconds = ((int)time % 60).ToString ();
-			string Milisecond = ((time * 100) % 100).ToString ("f0");
-			TimerText.text = Minutes + ":" + Seconds + ":" + Milisecond;
+			string Hundredths = ((time * 100) % 100).ToString ("f0");
+			TimerText.text = Minutes + ":" + Seconds + ":" + Hundredths;
 		
 		}
 
