@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class MissionLockingUnlocking : MonoBehaviour {
 	public GameObject LoadImage;
-	private int[] MissionsId = new int[19];
+	private int[] MissionsUnlocked = new int[19];
 	private int[] MedalsId = new int[19];
 	public static string[] MissionString = new string[] { "Mission1", "Mission2", "Mission3", "Mission4", "Mission5", "Mission6", "Mission7", "Mission8",
 		"Mission9", "Mission10", "Mission11", "Mission12", "Mission13", "Mission14", "Mission15", "Mission16", "Mission17", "Mission18", "Mission19"};
@@ -21,11 +21,11 @@ public class MissionLockingUnlocking : MonoBehaviour {
 		// The loop runs over Stars.Length, so the Stars, locks and medal arrays must each be at
 		// least that long, and no longer than 19.
 		for (int i = 0; i<Stars.Length; i++) {
-			MissionsId [i] = PlayerPrefs.GetInt (MissionString [i], 0);
+			MissionsUnlocked [i] = PlayerPrefs.GetInt (MissionString [i], 0);
 			// Mission 1 always counts as unlocked, whatever is saved.
-			MissionsId [0] = 1;
+			MissionsUnlocked [0] = 1;
 			MedalsId [i] = PlayerPrefs.GetInt (MedalsString [i], 0);
-			if (MissionsId [i] == 1) {
+			if (MissionsUnlocked [i] == 1) {
 				Stars [i].gameObject.SetActive (true);
 				locks [i].gameObject.SetActive (false);
 			} else {
@@ -66,9 +66,9 @@ public class MissionLockingUnlocking : MonoBehaviour {
 		showInterstial ();
 		// The saved unlock flag is read again on tap, so only a mission whose flag is 1, or
 		// mission 1, loads the level.
-		MissionsId [MissionBtnId] = PlayerPrefs.GetInt (MissionString [MissionBtnId], 0);
-		MissionsId [0] = 1;
-		if (MissionsId [MissionBtnId] == 1) {
+		MissionsUnlocked [MissionBtnId] = PlayerPrefs.GetInt (MissionString [MissionBtnId], 0);
+		MissionsUnlocked [0] = 1;
+		if (MissionsUnlocked [MissionBtnId] == 1) {
 			LoadImage.gameObject.SetActive (true);
 			// The chosen index is passed through PlayerPrefs to the game scene, where GameManager
 			// and MissionsManagement read it back.
