@@ -51,8 +51,7 @@ public class MissionsManagement : MonoBehaviour {
 
 	public void start(){
 		GameManager.StartTime = Time.time;
-		ParkingDetection p = new ParkingDetection ();
-		p.StartGame ();
+		new ParkingDetection ().StartGame ();
 		GameStart = true;
 		MissionPanel.gameObject.SetActive (false);
 		RccCanvas.gameObject.SetActive (true);
