@@ -44,26 +44,26 @@ public static class Game
 	/// </summary>
 	public static void Run(string line)
 	{
-		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		int frames = 1;
 		try
 		{
-			switch (w.Length == 0 ? "" : w[0])
+			switch (words.Length == 0 ? "" : words[0])
 			{
 			case "click":
-				Target(w).SendMessage(w[2], w.Length > 3 ? w[3] : null);
+				Target(words).SendMessage(words[2], words.Length > 3 ? words[3] : null);
 				break;
 			case "enter":
-				Engine.Message(Target(w), "OnTriggerEnter", Car());
+				Engine.Message(Target(words), "OnTriggerEnter", Car());
 				break;
 			case "hit":
-				Engine.Message(Car().transform.parent.parent.gameObject, "OnCollisionEnter", new Collision(Target(w)));
+				Engine.Message(Car().transform.parent.parent.gameObject, "OnCollisionEnter", new Collision(Target(words)));
 				break;
 			case "key":
-				Engine.Hold((KeyCode)Enum.Parse(typeof(KeyCode), w[1]));
+				Engine.Hold((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
 				break;
 			case "wait":
-				frames = (int)Math.Round(float.Parse(w[1], CultureInfo.InvariantCulture) / Step);
+				frames = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / Step);
 				break;
 			case "show":
 				Show();
@@ -94,12 +94,12 @@ public static class Game
 		}
 	}
 
-	static GameObject Target(string[] w)
+	static GameObject Target(string[] words)
 	{
-		GameObject target = GameObject.Find(w[1]);
+		GameObject target = GameObject.Find(words[1]);
 		if (target == null)
 		{
-			throw new ArgumentException("no active object named " + w[1]);
+			throw new ArgumentException("no active object named " + words[1]);
 		}
 		return target;
 	}
